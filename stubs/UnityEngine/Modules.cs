@@ -139,10 +139,8 @@ namespace UnityEngine.AI {
 
 		void Update () {
 			float step = speed * Time.deltaTime;
-			if (isStopped || remainingDistance <= step)
-				transform.position = isStopped ? transform.position : destination;
-			else
-				transform.position += (target - transform.position).normalized * step;
+			if (!isStopped)
+				transform.position = remainingDistance <= step ? destination : transform.position + (target - transform.position).normalized * step;
 		}
 	}
 }
