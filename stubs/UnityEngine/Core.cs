@@ -178,12 +178,10 @@ namespace UnityEngine {
 					behaviour.Call ("Start");
 				}
 			}
-			foreach (var behaviour in behaviours)
-				if (Live (behaviour) && behaviour.started)
-					behaviour.Call ("FixedUpdate");
-			foreach (var behaviour in behaviours)
-				if (Live (behaviour) && behaviour.started)
-					behaviour.Call ("Update");
+			foreach (string method in new[] { "FixedUpdate", "Update" })
+				foreach (var behaviour in behaviours)
+					if (Live (behaviour) && behaviour.started)
+						behaviour.Call (method);
 			foreach (var behaviour in behaviours.OfType<MonoBehaviour> ())
 				foreach (var (routine, resumeAt) in behaviour.routines.ToArray ())
 					if (Live (behaviour) && resumeAt <= Time.time + 1e-4f)

@@ -27,10 +27,11 @@ namespace UnityEngine {
 			Vector3 forward = direction.normalized;
 			foreach (Collider collider in Object.FindObjectsOfType<Collider> ()) {
 				Vector3 toCentre = collider.transform.position - origin;
+				float centreDistance = toCentre.magnitude;
 				float along = toCentre.x * forward.x + toCentre.y * forward.y + toCentre.z * forward.z;
-				float offAxisSquared = toCentre.magnitude * toCentre.magnitude - along * along;
+				float offAxisSquared = centreDistance * centreDistance - along * along;
 				float radiusSquared = collider.radius * collider.radius;
-				if (toCentre.magnitude <= collider.radius || along < 0 || offAxisSquared > radiusSquared)
+				if (centreDistance <= collider.radius || along < 0 || offAxisSquared > radiusSquared)
 					continue;
 				float distance = along - MathF.Sqrt (radiusSquared - offAxisSquared);
 				if (distance <= nearest) {
