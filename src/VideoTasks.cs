@@ -19,9 +19,10 @@ public class VideoTasks : MonoBehaviour {
 
 	public void WatchVideo()
 	{
-		// The callback is subscribed just before showing the ad and removed on its first call, so
-		// each completed view pays only once.
+		// The callback is subscribed once just before showing the ad (an earlier subscription that was
+		// never called is dropped first) and removed on its first call, so each completed view pays only once.
 		if (AdsManager.Instance.isAvailable_Unity ()) {
+			AdsManager.rewardedVideoCallBack -= videoCallBack;
 			AdsManager.rewardedVideoCallBack += videoCallBack;
 			AdsManager.Instance.ShowUnityAds_RewardedVideo ( RewardType.Cash,100);
 		} else {
