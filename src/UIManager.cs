@@ -79,7 +79,7 @@ public class UIManager : MonoBehaviour {
     /// Types the message one character per typingSpeed seconds. With 0.5 and 20 characters, that
     /// takes 10 seconds.
     /// </summary>
-    IEnumerator typeMyMessage(string _message,bool isLocked)
+    IEnumerator typeMyMessage(string _message,bool isUnlocked)
     {
         DescriptionTxt.text = string.Empty;
         LevelTxt.text = string.Empty;
@@ -97,9 +97,8 @@ public class UIManager : MonoBehaviour {
         // stops the coroutine before it gets here.
         LevelTxt.text = "Level: " + (currentLevel+1).ToString();
         RewardTxt.text = GameData.Instance.getSelectedLevel(0, currentLevel).getReward().ToString();
-        // isLocked is true for unlocked levels, as passed from SelectLevel, so the start panel
-        // shows only for playable levels.
-        GameStartPanel.SetActive(isLocked);
+        // The start panel shows only for playable levels.
+        GameStartPanel.SetActive(isUnlocked);
         StopAllCoroutines();
     }
 
