@@ -53,7 +53,7 @@ public class TerroristAI : MonoBehaviour {
 
 	public float StateID;
 	bool CanFire;
-	RaycastHit OnHit;
+	RaycastHit hitInfo;
 
 	public AudioClip FireSound;
 	public AudioClip[] AlertDialogues;
@@ -73,7 +73,7 @@ public class TerroristAI : MonoBehaviour {
 	public float StayTime = 5, ShootingDistance = 5, ShootTime = 3, FireRate = 0.3f, ReloadTime = 5;
 
 
-	Vector3 tempPose;
+	Vector3 randomPoint;
 
 	public void setFreez(bool value)
 	{
@@ -170,8 +170,8 @@ public class TerroristAI : MonoBehaviour {
 			// Aims half a unit above the player's pivot. A shot only lands when the first collider
 			// hit is tagged Player, so cover blocks fire.
 			Vector3 rayDir = (PlayerTarget.position + new Vector3(0,0.5f,0)) - muzzle.transform.position;
-			if (Physics.Raycast (muzzle.transform.position, rayDir, out OnHit, 100)) {
-				if (OnHit.collider.tag == "Player") 
+			if (Physics.Raycast (muzzle.transform.position, rayDir, out hitInfo, 100)) {
+				if (hitInfo.collider.tag == "Player") 
 				{
 					Debug.DrawRay (muzzle.transform.position, rayDir, Color.red);
 					_fireRateCounter += Time.deltaTime;
@@ -268,10 +268,10 @@ public class TerroristAI : MonoBehaviour {
 				if (FindObjectOfType<FPSPlayer> ()) {
 					PlayerTarget = FindObjectOfType<FPSPlayer> ().gameObject.transform;
 					if (_AlertBehave == AlertBehave.FOLLOWER) {
-						tempPose = getRandomPoint (10f);
-						agent.SetDestination (tempPose);
-						if (agent.destination != tempPose)
-							agent.SetDestination (tempPose);
+						randomPoint = getRandomPoint (10f);
+						agent.SetDestination (randomPoint);
+						if (agent.destination != randomPoint)
+							agent.SetDestination (randomPoint);
 					}
 				}
 
@@ -309,15 +309,15 @@ public class TerroristAI : MonoBehaviour {
 
 		}
 		// Random.Range with ints excludes the max, so this picks Hitted_1 to Hitted_3.
-		hit = "Hitted_"+Random.Range(1,4).ToString();
-		animator.SetTrigger (hit);
+		hitReaction = "Hitted_"+Random.Range(1,4).ToString();
+		animator.SetTrigger (hitReaction);
 
 
 
 	}
 	public float speedOfchange = 2;
 	public float walkSpeed=1.5f,runSpeed=3.5f;
-	string hit=string.Empty;
+	string hitReaction=string.Empty;
 	public float PlayerDamageApply = 3.5f;
 	public float hitForce = 25;
 
@@ -358,7 +358,7 @@ public class TerroristAI : MonoBehaviour {
 
 			// Movement freezes while a hit reaction is past 90 percent of its clip, or while
 			// frozen externally. State updates are skipped entirely until then.
-			if ((animator.GetCurrentAnimatorStateInfo (0).IsName (hit) && animator.GetCurrentAnimatorStateInfo (0).normalizedTime > 0.9f)||CanFreez) {
+			if ((animator.GetCurrentAnimatorStateInfo (0).IsName (hitReaction) && animator.GetCurrentAnimatorStateInfo (0).normalizedTime > 0.9f)||CanFreez) {
 				if (agent.speed != 0) {
 					agent.speed = 0;
 					agent.velocity = Vector3.zero;
@@ -402,10 +402,10 @@ public class TerroristAI : MonoBehaviour {
 				if (PlayerTarget == null) {
 					if (FindObjectOfType<FPSPlayer> ()) {
 						PlayerTarget = FindObjectOfType<FPSPlayer> ().gameObject.transform;
-						tempPose = getRandomPoint (10f); 
-						agent.SetDestination (tempPose);
-						if (agent.destination != tempPose) {
-							agent.SetDestination (tempPose);
+						randomPoint = getRandomPoint (10f); 
+						agent.SetDestination (randomPoint);
+						if (agent.destination != randomPoint) {
+							agent.SetDestination (randomPoint);
 						}
 					}
 					// The frame that finds the player only sets a destination; behaviour starts on
@@ -421,10 +421,10 @@ public class TerroristAI : MonoBehaviour {
 							shootTimer += Time.deltaTime;
 							if (shootTimer >= ShootTime) {
 								shootTimer = 0;
-								tempPose = getRandomPoint (10f); 
-								agent.SetDestination (tempPose);
-								if (agent.destination != tempPose) {
-									agent.SetDestination (tempPose);
+								randomPoint = getRandomPoint (10f); 
+								agent.SetDestination (randomPoint);
+								if (agent.destination != randomPoint) {
+									agent.SetDestination (randomPoint);
 								}
 
 							} else {
@@ -435,11 +435,11 @@ public class TerroristAI : MonoBehaviour {
 							doRun();
 							doShoot(false);
 							// The agent's destination is snapped to the navmesh, so it rarely
-							// equals tempPose exactly. This can re-pick a point on most frames
+							// equals randomPoint exactly. This can re-pick a point on most frames
 							// while running.
-							if (agent.destination != tempPose) {
-								tempPose = getRandomPoint (10f); 
-								agent.SetDestination (tempPose);
+							if (agent.destination != randomPoint) {
+								randomPoint = getRandomPoint (10f); 
+								agent.SetDestination (randomPoint);
 							}
 
 						}
