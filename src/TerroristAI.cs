@@ -213,8 +213,7 @@ public class TerroristAI : MonoBehaviour {
 		randomDir += PlayerTarget.position;
 		NavMeshHit hit;
 		NavMesh.SamplePosition (randomDir,out hit,radius,1);
-		Vector3 pos = hit.position;
-		return pos;
+		return hit.position;
 	}
 	void doReload()
 	{
@@ -327,8 +326,7 @@ public class TerroristAI : MonoBehaviour {
 			FindObjectOfType<Greyman.OffScreenIndicator> ().RemoveIndicator (transform);
 		}
 		GameObject deadInst = Instantiate (DeadBody, model.transform.position, model.transform.rotation);
-		Transform[] rigidbodies = deadInst.GetComponentsInChildren<Transform> ();
-		foreach(Transform child in rigidbodies)
+		foreach(Transform child in deadInst.GetComponentsInChildren<Transform> ())
 		{
 			if (child.gameObject.GetComponent<Rigidbody> ()) {
 				// The impulse is scaled by the inverse of the fixed step. With hitForce 25 and a
